@@ -1,0 +1,10 @@
+/// <summary>
+/// Message types for the shop.
+/// </summary>
+public class ShopMessages
+{
+    public class CoinMessage
+    {
+
+    }
+}
