@@ -2,19 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PathologicalGames;
 /// <summary>
-/// One spawn entry read from a LevelObjectsConfig; colliderPoint may be empty when the object adds
-/// no collider path.
-/// </summary>
-[System.Serializable]
-public class ObjectSpawnData
-{
-    public Vector2 pos;
-    public GameObject objectToSpawn;
-    public Vector3 offSet;
-    public CamPos camPos;
-    public Vector2[] colliderPoint;
-}
-/// <summary>
 /// Spawns config entries by camera distance and keeps one PolygonCollider2D path per
 /// not-yet-spawned entry that has collider points.
 /// </summary>

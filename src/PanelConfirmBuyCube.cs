@@ -48,7 +48,9 @@ public class PanelConfirmBuyCube : MonoBehaviour
     {
         if (LWDataManager.GetGolds() >= config.priceCoin)
         {
-            // Adds numberCube cubes to the stored count when the gold balance covers priceCoin.
+            // Takes priceCoin and adds numberCube cubes to the stored count when the gold balance
+            // covers it.
+            LWDataManager.MinusGolds(config.priceCoin);
             var number = LWDataManager.GetNumberCube(config.idCube);
             LWDataManager.SetNumberCube(config.idCube, number + config.numberCube);
         }

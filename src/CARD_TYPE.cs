@@ -1,0 +1,5 @@
+public enum CARD_TYPE
+{
+    PET,
+    HERO
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using MoreMountains.CorgiEngine;
+
+// The level's hero prefabs, indexed by character id.
+public class CharacterApplying : MonoBehaviour
+{
+    public CharacterBehavior[] characters;
+}

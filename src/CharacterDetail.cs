@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// The shop's character detail view; panelReward is its reward popup.
+public class CharacterDetail : MonoBehaviour
+{
+    public Behaviour panelReward;
+}

@@ -1,0 +1,29 @@
+using System;
+using UnityEngine.SceneManagement;
+using MoreMountains.Tools;
+using MoreMountains.CorgiEngine;
+
+// The level's mode; none set is a story level with checkpoints.
+[Serializable]
+public class LevelConfig
+{
+    public bool IsEndless;
+    public bool isFighting;
+    public bool isSurvival;
+}
+
+public class LevelManager : Singleton<LevelManager>
+{
+    public LevelConfig levelConfig = new LevelConfig();
+
+    public void GotoLevel(string levelName)
+    {
+        SceneManager.LoadScene(levelName);
+    }
+
+    // Makes the hero the one the level plays.
+    public void SetCharacter(CharacterBehavior character)
+    {
+        GameManager.Instance.Player = character;
+    }
+}

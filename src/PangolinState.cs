@@ -1,0 +1,6 @@
+public enum PangolinState
+{
+    Idle,
+    Attack,
+    StartRoll
+}
