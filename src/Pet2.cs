@@ -52,9 +52,9 @@ public class Pet2 : BasePet
     {
       Dashing = true;
       FaceToTarget();
-      // testA is true when the pet starts right of the target, so the dash ends 3 units beyond the
+      // testA is true when the pet starts left of the target, so the dash ends 3 units beyond the
       // target on the far side.
-      testA = transform.position.x < enemyTarget.transform.position.x ? false : true;
+      testA = transform.position.x < enemyTarget.transform.position.x ? true : false;
       transform.DOMove(
           new Vector3(enemyTarget.transform.position.x + 3 * (testA ? 1 : -1), enemyTarget.transform.position.y, enemyTarget.transform.position.z), 1.5f)
         .OnComplete(
@@ -74,7 +74,7 @@ public class Pet2 : BasePet
 
   public override void Attack()
   {
-    if (!Dashing)
+    if (!Dashing && attackCount > 0)
     {
       Dashing = true;
       // If the current target went inactive, search again; a second inactive check ends the attack
