@@ -70,7 +70,7 @@ namespace PathologicalGames
             }
             else
             {
-                instance = Instantiate(prefab);
+                instance = Instantiate(prefab, position, rotation);
                 prefabOf[instance] = prefab;
             }
             instance.SetParent(parent);
