@@ -9,7 +9,6 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Linear,
         OutQuad,
         InQuart,
         InOutQuad
@@ -122,8 +121,6 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.Linear:
-                    return t;
                 case Ease.InQuart:
                     return t * t * t * t;
                 case Ease.InOutQuad:

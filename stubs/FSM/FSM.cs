@@ -5,13 +5,11 @@ namespace Common.FSM
 {
     public class FSM
     {
-        public string Name;
         public FSMState CurrentState;
         private Dictionary<string, FSMState> states = new Dictionary<string, FSMState>();
 
         public FSM(string name)
         {
-            Name = name;
         }
 
         public FSMState AddState(string name)

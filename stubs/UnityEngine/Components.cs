@@ -108,8 +108,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public int sortingOrder;
-        [NonSerialized] public MaterialPropertyBlock propertyBlock;
-        public void SetPropertyBlock(MaterialPropertyBlock block) => propertyBlock = block;
+        public void SetPropertyBlock(MaterialPropertyBlock block) { }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -131,7 +130,6 @@ namespace UnityEngine
         readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
         public void Clear() => vectors.Clear();
         public void SetVector(string name, Vector4 value) => vectors[name] = value;
-        public Vector4 GetVector(string name) => vectors.TryGetValue(name, out var v) ? v : default;
     }
 
     // Records the state played and the parameters set; there are no clips, so no animation event fires.

@@ -71,17 +71,7 @@ namespace UnityEngine
         public Component AddComponent(Type type) => Host.AddComponent(this, type);
         public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => Tree(this).Where(g => g.activeInHierarchy || g == this).SelectMany(g => g.components.Where(c => !c.destroyed).OfType<T>()).ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
         public void SendMessage(string methodName) => Host.SendMessage(this, methodName);
 
         internal static IEnumerable<GameObject> Tree(GameObject g) => new[] { g }.Concat(g.transform.children.SelectMany(c => Tree(c.gameObject)));
@@ -97,9 +87,7 @@ namespace UnityEngine
         public bool CompareTag(string t) => go.CompareTag(t);
         public T GetComponent<T>() => go.GetComponent<T>();
         public Component GetComponent(Type type) => go.GetComponent(type);
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public void SendMessage(string methodName) => go.SendMessage(methodName);
     }
 
@@ -142,8 +130,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
         public Transform root => m_Parent == null ? this : m_Parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1;
     }
@@ -24,15 +23,12 @@ namespace UnityEngine
             Host.Logs.Add(message?.ToString());
             Console.WriteLine(message);
         }
-        public static void LogWarning(object message) => Log("Warning: " + message);
         public static void LogError(object message) => Log("Error: " + message);
         public static void LogException(Exception e)
         {
             Host.Exceptions.Add(e);
             Log("Exception: " + e);
         }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
     public sealed class Gizmos
@@ -53,15 +49,10 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
         static T Get<T>(string key, T defaultValue) => values.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
     public static class Screen
@@ -126,14 +117,12 @@ namespace UnityEngine
 
     public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     public class TooltipAttribute : PropertyAttribute
     {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -3,15 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-
-    public class UnityEvent
-    {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) => listeners.Add(call);
-        public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
-    }
 
     public class UnityEvent<T0>
     {
@@ -49,10 +41,7 @@ namespace UnityEngine.UI
         public bool interactable = true;
     }
 
-    public class Button : Selectable
-    {
-        public readonly UnityEvent onClick = new UnityEvent();
-    }
+    public class Button : Selectable { }
 
     public class Toggle : Selectable
     {
