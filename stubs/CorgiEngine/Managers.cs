@@ -27,9 +27,9 @@ namespace MoreMountains.CorgiEngine
         public Text GoldText;
         public PanelLifeController panelLife;
 
+        // Time is left to the callers: the pause and death panels set the time scale themselves.
         public void SetPause(bool pause)
         {
-            Time.timeScale = pause ? 0 : 1;
             GameManager.Instance.Paused = pause;
         }
 
