@@ -16,6 +16,13 @@ public class LevelManager : Singleton<LevelManager>
 {
     public LevelConfig levelConfig = new LevelConfig();
 
+    // A level marks the run as in game; MainMenuScene.Start clears it on the menu.
+    protected override void Awake()
+    {
+        base.Awake();
+        Context.isIngame = true;
+    }
+
     public void GotoLevel(string levelName)
     {
         SceneManager.LoadScene(levelName);

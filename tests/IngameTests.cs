@@ -31,6 +31,7 @@ public class IngameTests : SceneTest
         gui.panelLife.lifeIcons = Enumerable.Range(0, 5).Select(i => Add<Image>("Life", gui.panelLife.gameObject)).ToArray();
         gui.panelLife.colorDisable = Color.black;
         Add<DieController>("DieController", root);
+        new GameObject("LevelManager").AddComponent<LevelManager>(); // the level's own, awake with its scene
         PlayerPrefs.SetInt("golds", 1000);
     }
 
@@ -287,7 +288,6 @@ public class IngameTests : SceneTest
     public void J20_InGamePanels()
     {
         PlayerPrefs.SetInt("checkpoint_0_0", 1);
-        Context.isIngame = true;
         var pause = Panel<PanelPauseController>();
         gui.panelConfigController = Node("Controller", root, false);
         var equip = Equip();

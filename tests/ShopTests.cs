@@ -74,7 +74,7 @@ public class ShopTests : SceneTest
 
         var gui = MenuScene.Add<GUIManager>("GUIManager", menu.root);
         gui.panelSwitch = MenuScene.Node("PanelSwitch", gui.gameObject, false);
-        Context.isIngame = true;
+        MenuScene.Add<LevelManager>("LevelManager", menu.root);
         foreach (bool wasOpen in new[] { false, true })
         {
             Context.isOpenSwitch = wasOpen;
