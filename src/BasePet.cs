@@ -108,12 +108,15 @@ public class BasePet : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true while more than 0.1 from the anchor. Speed is 1 within 0.3, MoveSpeed below 3,
-    /// and MoveSpeed + 3 farther out, so a pet left behind catches up.
+    /// Returns true while more than 0.1 from the anchor, or while there is no hero yet. Speed is 1
+    /// within 0.3, MoveSpeed below 3, and MoveSpeed + 3 farther out, so a pet left behind catches up.
     /// </summary>
     public bool FollowCharacter()
     {
-
+        if (GameManager.Instance.Player == null)
+        {
+            return true;
+        }
 
         var direction =
             GameManager.Instance.Player.PetTransform.position

@@ -60,8 +60,7 @@ public class DecorateSpawnController : MonoBehaviour
     {
         listItemNotSpawn.Remove(item);
         listItemSpawned.Add(item);
-        // Spawned under this transform; despawning only deactivates the object rather than
-        // returning it to the pool.
+        // Spawned under this transform; despawning returns the object to the pool.
         var spawnItem = PathologicalGames.PoolManager.Pools["Objects"].Spawn(item.item.transform,item.pos,Quaternion.identity,transform);
         var data = new DecoObject(spawnItem.gameObject,item);
         listDecoObject.Add(data);
@@ -75,7 +74,7 @@ public class DecorateSpawnController : MonoBehaviour
             // entry by reference.
             if(listDecoObject[i].data.Equals(item))
             {
-                listDecoObject[i].obj.SetActive(false);
+                PathologicalGames.PoolManager.Pools["Objects"].Despawn(listDecoObject[i].obj.transform);
                 listItemSpawned.Remove(item);
                 listItemNotSpawn.Add(item);
                 listDecoObject.RemoveAt(i);

@@ -97,8 +97,8 @@ public class MenuShopController : BaseSubPanel
         }
     }
     /// <summary>
-    /// Every path returns false, so escape is never answered by this method alone; it can only hide
-    /// the character detail.
+    /// Returns true only when nothing is open over the shop; it hides an open character detail, so
+    /// one escape closes only the detail.
     /// </summary>
     bool CanExit()
     {
@@ -114,7 +114,7 @@ public class MenuShopController : BaseSubPanel
             return false;
         }
 
-        return false;
+        return true;
     }
 
     public override bool OnPressEscape()
@@ -125,7 +125,7 @@ public class MenuShopController : BaseSubPanel
 
             return false;
         }
-        if (CanExit()) return true;
+        if (!CanExit()) return false;
         OnClickExit();
         return false;
     }

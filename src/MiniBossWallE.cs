@@ -153,7 +153,6 @@ public class MiniBossWallE : BaseMonster
             return;
         }
 
-        // StopTime also falls inside Move, so during a move it drops twice per frame.
         if (StopTime > 0)
         {
             StopTime -= Time.deltaTime;
@@ -187,7 +186,6 @@ public class MiniBossWallE : BaseMonster
     {
         if (StopTime > 0)
         {
-            StopTime -= Time.deltaTime;
             moveSpeed = 0;
         }
         else

@@ -41,8 +41,10 @@ public class Missile : MonoBehaviour
             // the missile points straight at the target.
             Tracking -= Time.deltaTime;
 
-            if (Target == null)
+            // A target deactivated or returned to its pool is dropped for a live one.
+            if (Target == null || !Target.gameObject.activeInHierarchy)
             {
+                Target = null;
                 FindNearestTarget();
             }
 

@@ -68,7 +68,7 @@ public class MissionPanel : MonoBehaviour
     void OnUpdateUI()
     {
         string[] missions = LWDataManager.Mission.Split('-');
-        if (missions.Length <= 0)
+        if (string.IsNullOrEmpty(LWDataManager.Mission))
         {
             Debug.LogError("ChangeMisssion");
             ChangeMission();

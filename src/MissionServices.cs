@@ -86,12 +86,15 @@ public class MissionServices : PersistentSingleton<MissionServices>
             reward = 0;
             for (int i = 0; i < current_mission.Length; i++)
             {
-                // Missions already announced are skipped and leave isAllComplete unchanged.
-                if (string.IsNullOrEmpty(current_mission[i]) ||
-                    notified_mission.Contains(current_mission[i]))
+                if (string.IsNullOrEmpty(current_mission[i]))
                     continue;
 
                 Mission mission = GetMission(current_mission[i]);
+                reward += (mission.reward + Mathf.RoundToInt((mission.reward * mission.bonus / 100)));
+                // Missions already announced count in the reward but are skipped and leave
+                // isAllComplete unchanged.
+                if (notified_mission.Contains(current_mission[i]))
+                    continue;
 
                 bool isComplete = LWDataManager.IsMissionComplete(mission);
                 if (isComplete)
@@ -105,8 +108,6 @@ public class MissionServices : PersistentSingleton<MissionServices>
                 {
                     isAllComplete = false;
                 }
-
-                reward += (mission.reward + Mathf.RoundToInt((mission.reward * mission.bonus / 100)));
             }
 
             if (isAllComplete)

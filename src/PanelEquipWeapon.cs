@@ -16,6 +16,12 @@ public class PanelEquipWeapon : MonoBehaviour
 
     public PlayerBulletStorage playerBullet;//use this to compare current gun 
     List<ShopItem> listShopItem = new List<ShopItem>();
+    ShopItem itemGeneral;
+
+    void Awake()
+    {
+        itemGeneral = items[3];
+    }
 
     void OnEnable()
     {
@@ -24,8 +30,8 @@ public class PanelEquipWeapon : MonoBehaviour
         //special gun
         if (Context.currentCharacter == 2)
         {
-            // Characters 2, 3, 5, 6, 7 and 8 put their own special gun in slot 3. The array is
-            // changed in place, so other characters keep whatever slot 3 last held.
+            // Characters 2, 3, 5, 6, 7 and 8 put their own special gun in slot 3; the others get
+            // back the gun slot 3 first held.
             items[3] = itemSpecial[0];
         }
         else if (Context.currentCharacter == 3)
@@ -47,6 +53,10 @@ public class PanelEquipWeapon : MonoBehaviour
         else if (Context.currentCharacter == 8)
         {
             items[3] = itemSpecial[5];
+        }
+        else
+        {
+            items[3] = itemGeneral;
         }
         //general config
         listShopItem.Clear();

@@ -46,6 +46,7 @@ public class PanelFreeTryInGame : MonoBehaviour
             Time.timeScale = 1;
             return;
         }
+        listCharacter.Clear();
         for (int i = 0; i < characters.Length; i++)
         {
             if (!LWDataManager.IsOwnedCharacter(characters[i].id))

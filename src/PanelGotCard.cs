@@ -24,6 +24,7 @@ public class PanelGotCard : MonoBehaviour
         card.SetActive(true);
         panelInfo.SetActive(false);
         objectLight.SetActive(false);
+        skeletonAnimator.gameObject.SetActive(true);
         // Skin follows "skin" + cube id, matching the other box views.
         skeletonAnimator.skeleton.SetSkin("skin" + config.idCube);
     }

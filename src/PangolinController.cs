@@ -234,10 +234,9 @@ public class PangolinController : MonoBehaviour
     }
     void SpawnBullet(Transform pos)
     {
-        // This changes the prefab itself, so the speed applies to every bullet spawned from it
-        // afterwards.
-        bulletPrefab.GetComponent<BulletBehavior>().speedDefault = -7 * transform.localScale.x;
         var bullet = PoolManager.Pools["Objects"].Spawn(bulletPrefab.transform);
+        // Set on the spawned bullet, so a reused one also flies the way the pangolin now faces.
+        bullet.GetComponent<BulletBehavior>().speedDefault = -7 * transform.localScale.x;
         if (soundAttack != null)
         {
             PersistentSingleton<SoundManager>.Instance.PlayOneShot(soundAttack, 1f);

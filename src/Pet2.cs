@@ -61,6 +61,7 @@ public class Pet2 : BasePet
           () =>
           {
             Dashing = false;
+            testA = !testA;
           });
       // Each completed back-and-forth dash decrements this; the attack finishes once it reaches
       // zero and no dash is running.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Tutorial step that finishes once every object in objectToDestroy is inactive.
@@ -11,6 +12,7 @@ public class TutDestroyController : MonoBehaviour {
     public GameObject panelGo;
     public GameObject buttonFire;
     bool isFinish=false;
+    HashSet<GameObject> destroyed = new HashSet<GameObject>();
 	// Use this for initialization
 	void Start () {
         
@@ -26,13 +28,14 @@ public class TutDestroyController : MonoBehaviour {
         if(!isFinish&&objectToDestroy.Length>0)
         {
             
-            // Each inactive object advances the bubble one page every frame; ChangeContent stops
-            // at the last page.
+            // Each object advances the bubble one page the first time it is seen inactive;
+            // ChangeContent stops at the last page.
             for (int i=0; i<objectToDestroy.Length; i++)
             {
                 if(!objectToDestroy[i].activeInHierarchy)
                 {
-                    tutCharacter.ChangeContent();
+                    if (destroyed.Add(objectToDestroy[i]))
+                        tutCharacter.ChangeContent();
                 }
                 else
                 {

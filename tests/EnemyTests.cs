@@ -150,6 +150,10 @@ public class EnemyTests : SceneTest
         Assert.False(anim.GetBool("Rolling") || p.effectRolling.activeSelf);
         Host.Run(0.5f);
         Assert.True(anim.GetBool("Firing"));
+        var reused = Object.FindObjectsOfType<BulletBehavior>().First();
+        level.objects.Despawn(reused.transform);
+        p.SpawnBullet1();
+        Assert.Equal(7, reused.speedDefault);
     }
 
     [Fact]

@@ -119,7 +119,7 @@ public class IngameTests : SceneTest
         Assert.True(kill.buttonFire.activeSelf && bubble.content[0].activeSelf);
         kill.objectToDestroy[0].SetActive(false);
         Host.Run(0.5f);
-        Assert.Equal(new[] { false, false, true }, bubble.content.Select(c => c.activeSelf));
+        Assert.Equal(new[] { false, true, false }, bubble.content.Select(c => c.activeSelf));
         Assert.False(kill.panelGo.activeSelf || bubble.tutCompleted.activeSelf);
         kill.objectToDestroy[1].SetActive(false);
         Host.Step(0.1f);
@@ -385,6 +385,10 @@ public class IngameTests : SceneTest
             free.FreeTry();
             Assert.Equal((false, 1f, hero), (free.gameObject.activeSelf, Time.timeScale, GameManager.Instance.Player));
         }
+        PlayerPrefs.SetInt("ownedCharacter_1", 1); // bought since: nothing left to offer
+        AdmobAds.Instance.RequestRewardVideo();
+        free.gameObject.SetActive(true);
+        Assert.False(free.gameObject.activeSelf);
     }
 
     [Fact]

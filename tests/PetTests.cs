@@ -48,7 +48,7 @@ public class PetTests : SceneTest
         Assert.Equal("AttackState", State(pet));
         Host.Run(4);
         Assert.Equal("MoveState", State(pet));
-        Assert.Equal(85, near.Health);
+        Assert.Equal(80, near.Health); // the opening dash and three back and forth
         Assert.Equal(100, far.Health);
         Assert.False(hit.enabled);
     }
@@ -57,7 +57,11 @@ public class PetTests : SceneTest
     public void PetIdlesWhenStillAndMovesOrAttacksFromIdle()
     {
         var pet = Pet<BasePet>();
+        GameManager.Instance.Player = null; // the hero appears after the pet
         level.Wake();
+        Host.Run(0.3f);
+        GameManager.Instance.Player = level.hero;
+        Host.Run(0.3f); // the pet's search puts it on the anchor
         foreach (var (distance, speed) in new[] { (5f, 8.5f), (2f, 5.5f), (0.25f, 1f) })
         {
             pet.transform.position = Anchor + Vector3.left * distance;
@@ -158,6 +162,12 @@ public class PetTests : SceneTest
         Assert.Equal(100, farther.Health);
         Assert.False(shot.gameObject.activeSelf);
         Assert.Equal(new Vector2(15, 5), shot.GetComponent<BoxCollider2D>().size);
+
+        pet.attack();
+        Host.Step(1 / 60f);
+        nearest.gameObject.SetActive(false); // pooled, not destroyed
+        Host.Step(1 / 60f);
+        Assert.Equal(farther.transform, Level.Get(shot, "Target"));
     }
 
     [Fact]

@@ -131,7 +131,8 @@ public class ShopTests : SceneTest
 
         foreach (var m in missions) LWDataManager.SetMissionProgress(m.targetID, m.total);
         Host.Run(3);
-        Assert.True(Logged("Notification: Missions Completed"));
+        var sum = missions.Sum(m => m.reward + Mathf.RoundToInt(m.reward * m.bonus / 100));
+        Assert.True(Logged("Notification: Missions Completed " + sum + " Coins"));
         Host.Run(2);
         Assert.True(Logged("Notification: New Missions Received"));
         var renewed = LWDataManager.Mission;

@@ -106,10 +106,10 @@ public class SpawnTests : SceneTest
         Assert.True(dead.gameObject.activeSelf && !dead.IsDie);
         Assert.Equal(path.wayPointPath.Path, dead.wayPointPath.Path);
         Assert.All(new ObjectSpawner[] { walker, shooter, gun, shovel }, o => Assert.False(o.gameObject.activeSelf));
-        // Decoration 1.5 half-widths behind is hidden, what is near shows.
-        Assert.False(deco.GetChild(0).gameObject.activeSelf);
-        Assert.Equal(new Vector3(45, 2), deco.GetChild(1).position);
-        Assert.True(deco.GetChild(1).gameObject.activeSelf);
+        // Decoration 1.5 half-widths behind goes back to the pool; what is near reuses it.
+        Assert.Equal(1, deco.childCount);
+        Assert.Equal(new Vector3(45, 2), deco.GetChild(0).position);
+        Assert.True(deco.GetChild(0).gameObject.activeSelf);
     }
 
     [Fact]
