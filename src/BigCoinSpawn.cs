@@ -30,8 +30,8 @@ public class BigCoinSpawn : MonoBehaviour
     void Spawn()
     {
         // The int overload of Random.Range excludes maxCoin, so the count is minCoin to maxCoin-1.
-        var a = Random.Range(minCoin,maxCoin);
-        for (int i = 0; i < a; i++)
+        var numberCoin = Random.Range(minCoin,maxCoin);
+        for (int i = 0; i < numberCoin; i++)
         {
            var obj=PathologicalGames.PoolManager.Pools["Objects"].Spawn(coinPrefab[Random.Range(0, coinPrefab.Length)],transform.position,Quaternion.identity);
            obj.gameObject.SetActive(true);

@@ -34,12 +34,12 @@ public class CoinPet : BasePet, ICoinCollector
     }
 
     /// <summary>
-    /// healthToGive is the coin value added as gold.
+    /// Adds the coin's value as gold and hides the collected coin.
     /// </summary>
-    public void GiveCoin(int healthToGive, GameObject axeItem)
+    public void GiveCoin(int value, GameObject coin)
     {
-        GameManager.Instance.AddGolds(healthToGive);
-        GUIManager.Instance.CollectCoin(axeItem);
+        GameManager.Instance.AddGolds(value);
+        GUIManager.Instance.CollectCoin(coin);
     }
 
     public override bool CanAttack()

@@ -74,8 +74,8 @@ public class PanelBoxesController : BaseSubPanel
     System.Collections.IEnumerator IEStartAnimation()
     {
         // Picks one box at random; an empty boxes array would throw here.
-        int temp = UnityEngine.Random.Range(0, boxes.Length);
-        var state = boxes[temp].AnimationState;
+        int indexBox = UnityEngine.Random.Range(0, boxes.Length);
+        var state = boxes[indexBox].AnimationState;
         state.SetAnimation(0, "normal2", true);
         // Realtime wait so the animation resets even when the game is paused.
         yield return new WaitForSecondsRealtime(1);

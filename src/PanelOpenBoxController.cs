@@ -68,7 +68,7 @@ public class PanelOpenBoxController : MonoBehaviour
         {
             for (int i = parent.childCount; i < cards.Length; i++)
             {
-                var temp = Instantiate(imagePrefab, parent);
+                Instantiate(imagePrefab, parent);
             }
         }
         for (int i = 0; i < cards.Length; i++)
@@ -85,10 +85,10 @@ public class PanelOpenBoxController : MonoBehaviour
         LWDataManager.SetNumberCube(config.idCube,numberCube - 1);
         SetupData(config, numberCube - 1);
         // Refreshes every GameCube so their cached counts match storage.
-        var temp = FindObjectsOfType<GameCube>();
-        for (int i = 0; i < temp.Length; i++)
+        var gameCubes = FindObjectsOfType<GameCube>();
+        for (int i = 0; i < gameCubes.Length; i++)
         {
-            temp[i].UpdateCubeInfo();
+            gameCubes[i].UpdateCubeInfo();
         }
     }
     public void BuyCube()

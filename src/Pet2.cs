@@ -29,7 +29,7 @@ public class Pet2 : BasePet
 
   private int nearnestIndex = -1;
 
-  private bool testA = true;
+  private bool dashToRight = true;
 
   public override bool CanAttack()
   {
@@ -52,16 +52,16 @@ public class Pet2 : BasePet
     {
       Dashing = true;
       FaceToTarget();
-      // testA is true when the pet starts left of the target, so the dash ends 3 units beyond the
-      // target on the far side.
-      testA = transform.position.x < enemyTarget.transform.position.x ? true : false;
+      // dashToRight is true when the pet starts left of the target, so the dash ends 3 units beyond
+      // the target on the far side.
+      dashToRight = transform.position.x < enemyTarget.transform.position.x;
       transform.DOMove(
-          new Vector3(enemyTarget.transform.position.x + 3 * (testA ? 1 : -1), enemyTarget.transform.position.y, enemyTarget.transform.position.z), 1.5f)
+          new Vector3(enemyTarget.transform.position.x + 3 * (dashToRight ? 1 : -1), enemyTarget.transform.position.y, enemyTarget.transform.position.z), 1.5f)
         .OnComplete(
           () =>
           {
             Dashing = false;
-            testA = !testA;
+            dashToRight = !dashToRight;
           });
       // Each completed back-and-forth dash decrements this; the attack finishes once it reaches
       // zero and no dash is running.
@@ -89,16 +89,16 @@ public class Pet2 : BasePet
 
 
       FaceToTarget();
-      // Return dashes take 0.5 s against 1.5 s for the opening dash, and flipping testA makes the
-      // next pass land on the opposite side.
+      // Return dashes take 0.5 s against 1.5 s for the opening dash, and flipping dashToRight makes
+      // the next pass land on the opposite side.
       transform.DOMove(
-          new Vector3(enemyTarget.transform.position.x + 3 * (testA ? 1 : -1), enemyTarget.transform.position.y, enemyTarget.transform.position.z), 0.5f)
+          new Vector3(enemyTarget.transform.position.x + 3 * (dashToRight ? 1 : -1), enemyTarget.transform.position.y, enemyTarget.transform.position.z), 0.5f)
         .OnComplete(
           () =>
           {
             Dashing = false;
             attackCount--;
-            testA = !testA;
+            dashToRight = !dashToRight;
           });
     }
 
@@ -133,10 +133,10 @@ public class Pet2 : BasePet
   {
     if (collider != null)
     {
-      var CanTakeDamage = (CanTakeDamage)collider.GetComponent(typeof(CanTakeDamage));
-      if (CanTakeDamage != null && collider.CompareTag("Enemies"))
+      var canTakeDamage = (CanTakeDamage)collider.GetComponent(typeof(CanTakeDamage));
+      if (canTakeDamage != null && collider.CompareTag("Enemies"))
       {
-        CanTakeDamage.TakeDamage(Damage, gameObject);
+        canTakeDamage.TakeDamage(Damage, gameObject);
         return;
       }
     }
@@ -148,13 +148,13 @@ public class Pet2 : BasePet
   /// </summary>
   private bool FindNearestTarget()
   {
-    var x = FindObjectsOfType<ItemHealth>();
+    var allItem = FindObjectsOfType<ItemHealth>();
     nearnestDistance = -1;
     nearnestIndex = -1;
-    for (var i = 0; i < x.Length; i++)
+    for (var i = 0; i < allItem.Length; i++)
     {
-      var dis = transform.position - x[i].transform.position;
-      if (x[i].isActiveAndEnabled && x[i].CompareTag("Enemies"))
+      var dis = transform.position - allItem[i].transform.position;
+      if (allItem[i].isActiveAndEnabled && allItem[i].CompareTag("Enemies"))
       {
         var distance = dis.magnitude;
         if (Mathf.Abs(distance) < rangeAttack)
@@ -177,7 +177,7 @@ public class Pet2 : BasePet
 
     if (nearnestIndex >= 0)
     {
-      enemyTarget = x[nearnestIndex].gameObject;
+      enemyTarget = allItem[nearnestIndex].gameObject;
       return true;
     }
 

@@ -59,11 +59,11 @@ public class Pet3 : BasePet
   /// </summary>
   private bool FindNearestTarget()
   {
-    var x = FindObjectsOfType<ItemHealth>();
-    for (var i = 0; i < x.Length; i++)
+    var allItem = FindObjectsOfType<ItemHealth>();
+    for (var i = 0; i < allItem.Length; i++)
     {
-      var dis = transform.position - x[i].transform.position;
-      if (x[i].isActiveAndEnabled && x[i].CompareTag("Enemies"))
+      var dis = transform.position - allItem[i].transform.position;
+      if (allItem[i].isActiveAndEnabled && allItem[i].CompareTag("Enemies"))
       {
         var distance = dis.magnitude;
         if (Mathf.Abs(distance) < rangeAttack) return true;

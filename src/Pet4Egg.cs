@@ -46,7 +46,7 @@ public class Pet4Egg : MonoBehaviour
             if (!openEgg)
             {
                 Sequence sequence=DOTween.Sequence();
-                var a = topEgg.DOLocalMoveY(topEgg.localPosition.y - 0.1f, 0.1f).OnComplete(() =>
+                var openLid = topEgg.DOLocalMoveY(topEgg.localPosition.y - 0.1f, 0.1f).OnComplete(() =>
                 {
                     topEgg.DORotate(new Vector3(0, 0, -70), 0.3f);
                     topEgg.DOLocalMove(new Vector3(1, 1.25f, 0), 0.3f).SetEase(Ease.InOutQuad).OnComplete(() =>
@@ -62,7 +62,7 @@ public class Pet4Egg : MonoBehaviour
                          });
                      });
                 });
-                sequence.Append(a);
+                sequence.Append(openLid);
                 sequence.Play();
                 // Set in the same frame as the sequence is built so the opening tweens are created
                 // only once per landing.
@@ -96,17 +96,13 @@ public class Pet4Egg : MonoBehaviour
         }
         
         listReward = new List<GameObject>();
-        var player = FindObjectOfType<MoreMountains.CorgiEngine.CharacterBehavior>();
         var storage = FindObjectOfType<PlayerBulletStorage>();
         var currentItemWeapon = storage.currentWeaponIndex;
         for (int i = 0; i < awardPrefab.Length; i++)
         {
-            var a = awardPrefab[i].GetComponent<ItemBullet>();
-            var indexa = a.indexWeapon;
-
             // Excludes the weapon the player currently holds, so the pickup always offers a
             // different one.
-            if (indexa != currentItemWeapon)
+            if (awardPrefab[i].GetComponent<ItemBullet>().indexWeapon != currentItemWeapon)
             {
                 listReward.Add(awardPrefab[i]);
             }

@@ -10,8 +10,8 @@ public class UpgradeItem : MonoBehaviour {
 	void Start () {
 
 		// Hidden once it has been used, or once weapon "0" has a level above zero.
-		string a=PlayerPrefs.GetString ("isShowUpgrade", string.Empty);
-		if (a.Equals ("true")) {
+		string value=PlayerPrefs.GetString ("isShowUpgrade", string.Empty);
+		if (value.Equals ("true")) {
 			gameObject.SetActive (false);
 		}
 
