@@ -20,16 +20,11 @@ public class DecorateSpawnController : MonoBehaviour
         // Half-width of the visible area times 1.5, so items appear before they scroll on screen.
         screenW = Camera.main.orthographicSize*Screen.width/Screen.height*1.5f;
         listDecoObject = new List<DecoObject>();
-        var x = new ItemDecorate[(int)config.data.Length];
-        for (int i = 0; i < x.Length; i++)
-        {
-            x[i]=config.data[i];
-        }
         listItemSpawned = new List<ItemDecorate>();
         listItemNotSpawn = new List<ItemDecorate>();
-        for (int i = 0; i < x.Length; i++)
+        for (int i = 0; i < config.data.Length; i++)
         {
-            listItemNotSpawn.Add(x[i]);
+            listItemNotSpawn.Add(config.data[i]);
         }
     }
     void Update()

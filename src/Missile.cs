@@ -100,7 +100,7 @@ public class Missile : MonoBehaviour
                 bulletCollider.size = exploresionSize;
 
                 GameObject explosion;
-                explosion = Instantiate(Explosion, transform.position, transform.rotation) as GameObject;
+                explosion = Instantiate(Explosion, transform.position, transform.rotation);
                  Destroy(explosion, 1.0f);
 
                  IsChasing = false;

@@ -107,7 +107,7 @@ public class ObjectSpawnerController : MonoBehaviour
     {
         var spawnData = data[index];
         // A small +0.1 z offset is added to every spawn position.
-        Transform spawned = PoolManager.Pools["Objects"].Spawn(spawnData.objectToSpawn, (Vector3)spawnData.pos + spawnData.offSet + new Vector3(0, 0, 0.1f), Quaternion.identity);
+        Transform spawned = PoolManager.Pools["Objects"].Spawn(spawnData.objectToSpawn, spawnData.pos + spawnData.offSet + new Vector3(0, 0, 0.1f), Quaternion.identity);
         spawned.gameObject.SetActive(true);
         data.RemoveAt(index);
         // Keeps numberPathCount in step with the paths left in data.

@@ -131,7 +131,7 @@ public class PanelFreeTryInGame : MonoBehaviour
         int currentHealth = PersistentSingleton<GameManager>.Instance.Player.Health;
         GameObject oldCharacter = PersistentSingleton<GameManager>.Instance.Player.PlayerTransform.gameObject;
         //instatiate
-        CharacterBehavior player = (CharacterBehavior)Instantiate(characterApplying.characters[currentCharacter.id]);
+        CharacterBehavior player = Instantiate(characterApplying.characters[currentCharacter.id]);
         // The weapon level is read for the character being replaced, and the old health carries
         // over.
         player.BehaviorParameters.MaxHealth = player.BehaviorParameters.MaxHealth + LWDataManager.WeaponLevel(LWDataManager.currentCharacter, "-1");

@@ -28,7 +28,6 @@ public class TextSecretItem : MonoBehaviour {
     void OnEnable()
     {
         timeTextMesh = timeOut;
-        timeTextMesh = timeOut;
         // These alphas are only written to the components in Update, so the text shows fully
         // opaque from its first frame after enabling.
         color.a = 1;
