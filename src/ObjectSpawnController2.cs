@@ -23,8 +23,8 @@ public class ObjectSpawnController2 : MonoBehaviour
     private int indexObject;
     public virtual void Awake()
     {
-        // Screen.width / Screen.height is integer division before the float multiply only after
-        // the float product, so the aspect stays fractional here.
+        // Screen.width is multiplied into the float product before the division by Screen.height,
+        // so the aspect stays fractional here.
         Camera cam = Camera.main;
         camPosFactor = -1.4f;
         // Trigger offsets are 1.4 half-widths of the view: with orthographicSize 5 on 1920x1080
